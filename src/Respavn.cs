@@ -5,6 +5,7 @@ public class Respavn : MonoBehaviour {
 	public Vector3 reR;
 	public Transform tempExitObj;
 	public string objname;
+	public static bool update;
 	
 	// Given a 3D position and a distance, this script will recreate this object using:
 	//   Resources.Load(objname)
@@ -29,6 +30,7 @@ public class Respavn : MonoBehaviour {
 			r.name = this.objname;
 			// The loaded prefab needs an AI component, and tempExitObj must be set.
 			r.GetComponent<AI>().exitObj = tempExitObj.gameObject;
+			update = true;
 			Destroy(this.gameObject);
 		}
 	}

@@ -392,4 +392,10 @@ public class TrainSelect : MonoBehaviour
     public void ValueChangeCheck()
     {
     }
+
+    public void PlayButton()
+    {
+        Time.timeScale = 1;
+        Application.LoadLevel("Game");
+    }
 }

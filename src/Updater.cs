@@ -14,12 +14,12 @@ public class Updater : MonoBehaviour {
     }
     void Update()
     {
-        // When respawn.update is set, the Station list is rebuilt once and the flag is cleared.
-        if (respawn.update)
+        // When Respavn.update is set, the Station list is rebuilt once and the flag is cleared.
+        if (Respavn.update)
         {
 
             station = GameObject.FindGameObjectsWithTag("Station");
-            respawn.update = false;
+            Respavn.update = false;
         }
     }
 }

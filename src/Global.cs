@@ -1,0 +1,23 @@
+/// <summary>
+/// What the garage hands to the game: the chosen train, each train's upgrades and the junction
+/// state. train and ships hold one entry for each of TrainSelect's six trains.
+/// </summary>
+public static class Global
+{
+    public static int TrainSelect = 0;
+    public static bool reverse;
+    public static bool right;
+    public static TrainInfo[] train = new TrainInfo[6];
+    public static ShipInfo[] ships = new ShipInfo[6];
+
+    public struct TrainInfo
+    {
+        public float speed, engine, breakes;
+        public int vagoncount, durability;
+    }
+
+    public struct ShipInfo
+    {
+        public float boom, damage, range, bullettime;
+    }
+}
