@@ -89,7 +89,7 @@ public static class Scenes
         TrainList list = row.AddComponent<TrainList>();
         list.Col = Part<Text>("Count", row.transform);
         list.Cost = Part<Text>("Cost", row.transform);
-        list.Buybtn = Make("Buy", row.transform);
+        list.Buybtn = Make("BuyWagon", row.transform);
         shop.TVagonPrefab = row;
         shop.Tartgetparent = Make("Wagons", canvas).transform;
         Fill(shop, canvas, canvas);
@@ -133,7 +133,7 @@ public static class Scenes
         Make("spawn", p, new Vector3(2, 0, 0), "spawn");
         Make("spawn", p, new Vector3(-2, 0, 0), "spawn");
         AnimalStOut dog = Part<AnimalStOut>("Dog", p);
-        dog.gameObject.AddComponent<NavMeshAgent>();
+        dog.gameObject.AddComponent<NavMeshAgent>().speed = 10;
         dog.gameObject.AddComponent<Collider>().radius = 0.5f;
         dog.Animal = new[] { Hidden(Make("DogModel", dog.transform)) };
         dog.Animal[0].AddComponent<Animation>();
@@ -163,7 +163,9 @@ public static class Scenes
         control.FixButtons = Hidden(Make("FixButtons", canvas));
         control.FixEarnScreen = Hidden(Make("FixEarnScreen", canvas));
         control.MoneyEarnScreen = Hidden(Make("MoneyEarnScreen", canvas));
-        Part<GBNHZbtnReward>("FreeRepairButton", control.FixEarnScreen.transform).loading = Hidden(Make("Loading", canvas));
+        GBNHZbtnReward repair = Part<GBNHZbtnReward>("FreeRepairButton", control.FixEarnScreen.transform);
+        repair.rewardType = 1;
+        repair.loading = Hidden(Make("Loading", canvas));
         GBNHZbtnReward money = Part<GBNHZbtnReward>("MoneyButton", control.MoneyEarnScreen.transform);
         money.rewardType = 2;
         money.loading = Hidden(Make("Loading", canvas));
@@ -189,7 +191,7 @@ public static class Scenes
         cow.gameObject.AddComponent<Collider>();
         cow.Animal = new[] { Hidden(Make("CowModel", cow.transform)) };
         cow.Animal[0].AddComponent<Animation>();
-        cow.Target = Make("CowTarget", null, OnLine(450, -6)).transform;
+        cow.Target = Make("CowTarget", null, OnLine(450, 5)).transform;
 
         SemaforManager signal = Part<SemaforManager>("Semafor", null, OnLine(560, 4));
         Fill(signal, canvas, signal.transform);
@@ -204,7 +206,7 @@ public static class Scenes
         Trigger("BOOLR", OnLine(1350), 3);
 
         Transform botLine = Make("WayPointGroupBot", null, new Vector3(0, 0, -100)).transform;
-        for (int i = 0; i < 20; i++) Make("BotWaypoint" + i, botLine, new Vector3(i * 30, 0, 0));
+        for (int i = 0; i < 20; i++) Make("BotWaypoint" + i, botLine, new Vector3(i * 30, 0, -100));
         trainCar bot = Car("BotTrain", null, null, 0);
         bot.bot = bot.engine = true;
 

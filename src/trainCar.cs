@@ -16,7 +16,7 @@ public class trainCar : MonoBehaviour {
 	public AudioSource audiost;
 	int timesnd;
 	bool sndbrk;
-	bool playsndst;
+	bool playsndst = true;
     public int i = 1;
 
     public float enginepower;
