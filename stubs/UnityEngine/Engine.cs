@@ -110,7 +110,7 @@ namespace UnityEngine
         /// <summary>Colliders that come within the sum of their radii call OnTriggerEnter on both objects, once per entry.</summary>
         static void Triggers()
         {
-            Collider[] cs = FindAll<Collider>();
+            Collider[] cs = Object.FindObjectsOfType<Collider>();
             Vector3[] at = cs.Select(c => c.transform.position).ToArray();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < cs.Length; i++)
@@ -126,8 +126,6 @@ namespace UnityEngine
             }
             touching = now;
         }
-
-        static T[] FindAll<T>() where T : Object { return Object.FindObjectsOfType<T>(); }
 
         internal static void Destroy(Object o)
         {
