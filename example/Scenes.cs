@@ -52,10 +52,14 @@ public static class Scenes
             if (f.GetValue(c) != null) continue;
             if (t == typeof(GameObject)) f.SetValue(c, Make(f.Name, others));
             else if (t == typeof(Text) || t == typeof(Image)) f.SetValue(c, typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(Make(f.Name, canvas), null));
-            else if (t.IsSubclassOf(typeof(UnityEngine.Object)) && !t.IsSubclassOf(typeof(Component))) f.SetValue(c, Activator.CreateInstance(t));
+            else if (t.IsSubclassOf(typeof(UnityEngine.Object)) && !t.IsSubclassOf(typeof(Component)))
+            {
+                UnityEngine.Object art = (UnityEngine.Object)Activator.CreateInstance(t);
+                art.name = f.Name;
+                f.SetValue(c, art);
+            }
             else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
             else if (t.IsGenericType) f.SetValue(c, Activator.CreateInstance(t));
-            if (f.GetValue(c) is UnityEngine.Object o && !(o is Component) && !(o is GameObject)) o.name = f.Name;
         }
         return c;
     }
