@@ -225,8 +225,8 @@ public class Control : MonoBehaviour
 
     void FixedUpdate()
     {
-        // Moves accelerationT toward the target by accelerationD per physics step, at double rate
-        // while stopping. Going from -2.5 to 1.5 at 0.01 takes 400 steps.
+        // Moves accelerationT toward the target by accelerationD per physics step, without passing
+        // it, at double rate while stopping. Going from -2.5 to 1.5 at 0.01 takes 400 steps.
         if (Butt_stop == false)
         {
             if (accelerationT == acceleration)
@@ -235,11 +235,11 @@ public class Control : MonoBehaviour
             }
             else if (accelerationT < acceleration)
             {
-                accelerationT = accelerationT + accelerationD;
+                accelerationT = Mathf.Min(accelerationT + accelerationD, acceleration);
             }
             else if (accelerationT > acceleration)
             {
-                accelerationT = accelerationT - accelerationD;
+                accelerationT = Mathf.Max(accelerationT - accelerationD, acceleration);
             }
 
         }
@@ -251,11 +251,11 @@ public class Control : MonoBehaviour
             }
             else if (accelerationT < acceleration)
             {
-                accelerationT = accelerationT + accelerationD*2f;
+                accelerationT = Mathf.Min(accelerationT + accelerationD*2f, acceleration);
             }
             else if (accelerationT > acceleration)
             {
-                accelerationT = accelerationT - accelerationD*2f;
+                accelerationT = Mathf.Max(accelerationT - accelerationD*2f, acceleration);
             }
         }
     }

@@ -13,6 +13,7 @@ public class GBNHZshowReward : MonoBehaviour
 	public GameObject btn;
 	public int rewardType;
 	bool isPause;
+	bool watched;
 	bool showOnEnable=true;
 	void Start()
 	{
@@ -26,9 +27,10 @@ public class GBNHZshowReward : MonoBehaviour
 		    }
 		    if (adState.Equals("hide"))
 		     {
-		        // The ad was closed either by the user or programmatically
+		        // The ad was closed either by the user or programmatically; the reward is paid only
+		        // if it was watched to the end.
 				PauseOff();
-				if(rewardType==0)
+				if(watched && rewardType==0)
 				{
 					TrainSelect.Instance.scoreadd+=500;
 					// Persist the new total so the coin reward survives a restart.
@@ -36,16 +38,21 @@ public class GBNHZshowReward : MonoBehaviour
 					TrainSelect.Instance.Score.text = TrainSelect.Instance.scoreadd.ToString();
 					LANRIDORFlurry.Instance.pSetEventStr("Get Money");
 				}
-				else if(rewardType==1)
+				else if(watched && rewardType==1)
 				{
 					Control.Instance.FixDurability(true);
 				}
-				else if(rewardType==2)
+				else if(watched && rewardType==2)
 				{
 					Control.AddScore(500);
 					LANRIDORFlurry.Instance.pSetEventStr("Get Money in Game");
 				}
 		        
+		    }
+		    if (adState.Equals("incentivized_result_complete"))
+		    {
+		        // The user watched the ad to the end.
+				watched = true;
 		    }
 		    if (adState.Equals("click"))
 		     {

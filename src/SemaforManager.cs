@@ -10,7 +10,7 @@ public class SemaforManager : MonoBehaviour {
     public int timer;
     int tickSignGreen;
     public int targTime1 = 500, targTime2 = 1000;
-    public bool isGreen = true;
+    public bool isGreen = false;
     public static SemaforManager Instance
     {
         get

@@ -21,6 +21,8 @@ public class TrainList : MonoBehaviour
         if(PlayerPrefs.GetInt("Score", 0) >= cost)
         {
             PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score", 0) - (int)cost);
+            TrainSelect.Instance.scoreadd = PlayerPrefs.GetInt("Score");
+            TrainSelect.Instance.Score.text = TrainSelect.Instance.scoreadd.ToString();
             lvl++;
             cost = 250 * (1 + lvl);
             PlayerPrefs.SetInt("Trainlist" + index + Global.TrainSelect, lvl);

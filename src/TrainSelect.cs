@@ -280,15 +280,16 @@ public class TrainSelect : MonoBehaviour
         Play.SetActive(false);
         Buy.SetActive(true);
 
-        // mag and play read Global.TrainSelect, so it must be set first.
+        // mag and play read Global.TrainSelect, so it must be set first, and mag prices from
+        // the sliders, so they load this train's levels before it.
         Global.TrainSelect = indexTrain;
         Debug.Log(Global.TrainSelect);
-        mag();
-        play();
         for (int i = 0; i < sliders.Length; i++)
         {
             sliders[i].value = PlayerPrefs.GetFloat("Svalue" + (indexTrain) + (i), 0);
         }
+        mag();
+        play();
     }
 
     // Улучшение корабля
@@ -341,15 +342,15 @@ public class TrainSelect : MonoBehaviour
         
         Global.TrainSelect = indexTrain;
         Debug.Log(Global.TrainSelect);
+        for (int i = 0; i < sliders.Length; i++)
+        {
+            sliders[i].value = PlayerPrefs.GetFloat("Svalue" + (Global.TrainSelect) + (i), 0);
+        }
         if (PlayerPrefs.GetInt("store") >= 0)
         {
             mag();
         }
         play();
-        for (int i = 0; i < sliders.Length; i++)
-        {
-            sliders[i].value = PlayerPrefs.GetFloat("Svalue" + (Global.TrainSelect) + (i), 0);
-        }
     }
     void Update()
     {

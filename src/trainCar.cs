@@ -129,7 +129,7 @@ public class trainCar : MonoBehaviour {
             transform.position = path[randpat].position;
             i = randpat;
             wantedangle = transform.eulerAngles.y;
-            transform.LookAt(path[randpat]);
+            transform.LookAt(path[randpat + 1]);
             TrainObj.transform.position = transform.position;
             TrainObj.transform.rotation = transform.rotation;
         }

@@ -32,6 +32,10 @@ public class Garage : Play
     [Fact]
     public void NextAndPrevBrowseTheTrainsWithinTheList()
     {
+        // Train 1's wagon count is at its maximum; the owned trains 0 and 2 beside it still show
+        // their own prices.
+        PlayerPrefs.SetFloat("Svalue13", 4);
+        PlayerPrefs.SetInt("store2", 1);
         Load("Menu", 0);
         Do("press TrainSelect Next");
         Assert.Equal("Sky Train", TextOf("TrainNameText"));
@@ -41,13 +45,17 @@ public class Garage : Play
         Assert.True(Shop.Buy.activeSelf);
         Assert.False(Shop.Play.activeSelf);
         Assert.True(Shop.buttonPrev.activeSelf);
-        Do("press TrainSelect Next", "press TrainSelect Next", "press TrainSelect Next", "press TrainSelect Next");
+        Do("press TrainSelect Next");
+        Assert.Equal("100", Shop.money[3].text);
+        Assert.True(Shop.buybutton[3].activeSelf);
+        Do("press TrainSelect Next", "press TrainSelect Next", "press TrainSelect Next");
         Assert.Equal("Miracle Train", TextOf("TrainNameText"));
         Assert.False(Shop.buttonNext.activeSelf);
         for (int i = 0; i < 5; i++) Do("press TrainSelect Prev");
         Assert.Equal("Standart Train", TextOf("TrainNameText"));
         Assert.False(Shop.buttonPrev.activeSelf);
         Assert.True(Shop.Play.activeSelf);
+        Assert.Equal("100", Shop.money[3].text);
     }
 
     [Fact]
@@ -117,6 +125,11 @@ public class Garage : Play
         Assert.Null(Get("Loading"));
         Assert.Contains("rewarded ad showing, time scale 0", output.ToString());
         Assert.Contains("analytics: Get Money", output.ToString());
+        Assert.Equal(1, Time.timeScale);
+        // An ad closed before its end pays nothing.
+        Heyzap.HZIncentivizedAd.closeNextEarly = true;
+        Do("press GBNHZbtnReward OnClick", "wait 2");
+        Assert.Equal(600, Saved);
         Assert.Equal(1, Time.timeScale);
     }
 
