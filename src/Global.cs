@@ -1,6 +1,6 @@
 /// <summary>
 /// What the garage hands to the game: the chosen train, each train's upgrades and the junction
-/// state. train and ships hold one entry for each of TrainSelect's six trains.
+/// state. train and levels hold one entry for each of TrainSelect's six trains.
 /// </summary>
 public static class Global
 {
@@ -8,7 +8,7 @@ public static class Global
     public static bool reverse;
     public static bool right;
     public static TrainInfo[] train = new TrainInfo[6];
-    public static ShipInfo[] ships = new ShipInfo[6];
+    public static TrainLevels[] levels = new TrainLevels[6];
 
     public struct TrainInfo
     {
@@ -16,8 +16,8 @@ public static class Global
         public int vagoncount, durability;
     }
 
-    public struct ShipInfo
+    public struct TrainLevels
     {
-        public float boom, damage, range, bullettime;
+        public float speed, engine, breakes, vagoncount;
     }
 }

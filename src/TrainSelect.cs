@@ -106,16 +106,16 @@ public class TrainSelect : MonoBehaviour
 
     public void SaveLocalData()
     {
-        // Copies saved Svalue prefs into Global.ships, and the current sliders into every
+        // Copies saved Svalue prefs into Global.levels, and the current sliders into every
         // Global.train entry, not just the selected one.
-        for (int i = 0; i < Global.ships.Length; i++)
+        for (int i = 0; i < Global.levels.Length; i++)
         {
             // Keys are "Svalue" + train index + stat index joined as text. For example, train 1,
             // stat 2 is "Svalue12".
-            Global.ships[i].boom = PlayerPrefs.GetFloat("Svalue" + (i) + (0), 0);
-            Global.ships[i].damage = PlayerPrefs.GetFloat("Svalue" + (i) + (1), 0);
-            Global.ships[i].range = PlayerPrefs.GetFloat("Svalue" + (i) + (2), 0);
-            Global.ships[i].bullettime = PlayerPrefs.GetFloat("Svalue" + (i) + (3), 0);
+            Global.levels[i].speed = PlayerPrefs.GetFloat("Svalue" + (i) + (0), 0);
+            Global.levels[i].engine = PlayerPrefs.GetFloat("Svalue" + (i) + (1), 0);
+            Global.levels[i].breakes = PlayerPrefs.GetFloat("Svalue" + (i) + (2), 0);
+            Global.levels[i].vagoncount = PlayerPrefs.GetFloat("Svalue" + (i) + (3), 0);
         }
 
         for (int i = 0; i < trainmass.Length; i++)
