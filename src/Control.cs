@@ -112,9 +112,9 @@ public class Control : MonoBehaviour
 
         // The key is built by string concatenation, so TrainSelect 3 reads "Svalue30". A stored 0
         // gives enginepower 0.1, accelerationD 0.01 and breaker 0.4.
-        enginepower = 0.1f + PlayerPrefs.GetFloat("Svalue" + Global.TrainSelect.ToString() + 0) / 80f;
-        accelerationD = 0.01f + PlayerPrefs.GetFloat("Svalue" + Global.TrainSelect.ToString() + 1) / 250f;
-        breaker = 0.4f + PlayerPrefs.GetFloat("Svalue" + Global.TrainSelect.ToString() + 2) / 20f;
+        enginepower = 0.1f + PlayerPrefs.GetFloat("Svalue" + Global.TrainSelect + 0) / 80f;
+        accelerationD = 0.01f + PlayerPrefs.GetFloat("Svalue" + Global.TrainSelect + 1) / 250f;
+        breaker = 0.4f + PlayerPrefs.GetFloat("Svalue" + Global.TrainSelect + 2) / 20f;
 
         forward = true;
         control = this;

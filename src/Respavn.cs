@@ -21,12 +21,11 @@ public class Respavn : MonoBehaviour {
 	/// this one.
 	/// </summary>
 	void Update () {
-		float tempDistance = Vector3.Distance(target.transform.position, transform.position);
-		if(tempDistance > distanceMin){
+		if(Vector3.Distance(target.transform.position, transform.position) > distanceMin){
 			// Recreate
 			GameObject r = (GameObject)GameObject.Instantiate(Resources.Load(objname,typeof(GameObject)));
-			r.transform.position = new Vector3(reP.x,reP.y,reP.z);
-			r.transform.eulerAngles = new Vector3(reR.x,reR.y,reR.z);
+			r.transform.position = reP;
+			r.transform.eulerAngles = reR;
 			r.name = this.objname;
 			// The loaded prefab needs an AI component, and tempExitObj must be set.
 			r.GetComponent<AI>().exitObj = tempExitObj.gameObject;

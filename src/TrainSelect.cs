@@ -370,11 +370,10 @@ public class TrainSelect : MonoBehaviour
         }
         for (int i = 0; i < money.Length; i++)
         {
-            float curr = 0;
             // The saved level is truncated, then incremented: cost is round(100*t^(t/6)) with t =
             // level + 1. For example, level 2 gives 173.
             int tempVal = (int)PlayerPrefs.GetFloat("Svalue" + Global.TrainSelect + i) + 1;
-            curr += Mathf.Round(Mathf.Pow(Mathf.Pow(tempVal, 0.25f), tempVal / 1.5f) * 100);
+            float curr = Mathf.Round(Mathf.Pow(Mathf.Pow(tempVal, 0.25f), tempVal / 1.5f) * 100);
             // money, sliders, buybutton and cost share index i, so they need equal lengths.
             cost[i] = curr;
             if (sliders[i].value < sliders[i].maxValue)
