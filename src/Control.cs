@@ -678,21 +678,21 @@ public class Control : MonoBehaviour
     /// </summary>
     public GameObject closedbot(GameObject[] obj, GameObject ob)
     {
-        float dist = 10000f;
+        float minSqrDistance = 10000f;
         if (obj.Length > 0)
         {
-            GameObject goj = obj[Random.Range(0, obj.Length)];
+            GameObject nearest = obj[Random.Range(0, obj.Length)];
 
             for (int i = 0; i < obj.Length; i++)
             {
-                if ((ob.transform.position - obj[i].transform.position).sqrMagnitude < dist)
+                if ((ob.transform.position - obj[i].transform.position).sqrMagnitude < minSqrDistance)
                 {
-                    dist = (ob.transform.position - obj[i].transform.position).sqrMagnitude;
-                    goj = obj[i];
+                    minSqrDistance = (ob.transform.position - obj[i].transform.position).sqrMagnitude;
+                    nearest = obj[i];
                 }
             }
 
-            return goj;
+            return nearest;
         }
         return null;
     }

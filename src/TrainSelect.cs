@@ -297,10 +297,10 @@ public class TrainSelect : MonoBehaviour
     {
         // The price comes from cost[i], filled by mag. The saved level becomes the current slider
         // value plus one.
-        int tecm = (int)cost[i];
-        if (PlayerPrefs.GetInt("Score", 0) >= tecm)
+        int price = (int)cost[i];
+        if (PlayerPrefs.GetInt("Score", 0) >= price)
         {
-            PlayerPrefs.SetInt("Score", (PlayerPrefs.GetInt("Score", 0) - tecm));
+            PlayerPrefs.SetInt("Score", (PlayerPrefs.GetInt("Score", 0) - price));
             PlayerPrefs.SetFloat("Svalue" + Global.TrainSelect + i, sliders[i].value + 1);
             scoreadd = PlayerPrefs.GetInt("Score");
             Score.text = scoreadd.ToString();
@@ -372,14 +372,14 @@ public class TrainSelect : MonoBehaviour
         {
             // The saved level is truncated, then incremented: cost is round(100*t^(t/6)) with t =
             // level + 1. For example, level 2 gives 173.
-            int tempVal = (int)PlayerPrefs.GetFloat("Svalue" + Global.TrainSelect + i) + 1;
-            float curr = Mathf.Round(Mathf.Pow(Mathf.Pow(tempVal, 0.25f), tempVal / 1.5f) * 100);
+            int nextLevel = (int)PlayerPrefs.GetFloat("Svalue" + Global.TrainSelect + i) + 1;
+            float price = Mathf.Round(Mathf.Pow(Mathf.Pow(nextLevel, 0.25f), nextLevel / 1.5f) * 100);
             // money, sliders, buybutton and cost share index i, so they need equal lengths.
-            cost[i] = curr;
+            cost[i] = price;
             if (sliders[i].value < sliders[i].maxValue)
             {
                 buybutton[i].SetActive(true);
-                money[i].text = curr.ToString();
+                money[i].text = price.ToString();
             }
             else
             {
